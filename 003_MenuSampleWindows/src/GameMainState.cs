@@ -39,6 +39,7 @@ using SkinnedModelInstancing;
 using sgMotion;
 using ProjectMercury;
 using EasyStorage;
+using DirectionalLight = SynapseGaming.LightingSystem.Lights.DirectionalLight;
 using Menu_Sample_Windows.Layers;
 
 namespace Menu_Sample_Windows

@@ -29,6 +29,7 @@ using Matrix = Microsoft.Xna.Framework.Matrix;
 using Quaternion = Microsoft.Xna.Framework.Quaternion;
 using Vector2 = Microsoft.Xna.Framework.Vector2;
 using Vector3 = Microsoft.Xna.Framework.Vector3;
+using Range = ProjectMercury.Range;
 #endregion
 
 namespace Menu_Sample_Windows

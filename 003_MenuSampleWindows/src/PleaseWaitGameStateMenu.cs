@@ -5,7 +5,6 @@ using Indiefreaks.Xna.Rendering.Controls;
 using Microsoft.Xna.Framework;
 using Indiefreaks.Xna.Input;
 using Menu_Sample_Windows.Layers;
-using Menu_Sample_Windows.Widgets;
 
 namespace Menu_Sample_Windows
 {

@@ -36,6 +36,25 @@ namespace Menu_Sample_Windows
         /// </summary>
         public const int MUZZLEFLASHTIME = 50;
 
+        // Indices into Player._weaponList passed to Player.SetWeapons: secondaries (pistols 0-4)
+        // and primaries (SMGs 5-7, shotguns 8-9, rifles 10-13, snipers 14-15).
+        public const int USP = 0;
+        public const int REMINTON = 1;
+        public const int DEAGLE = 2;
+        public const int MP5 = 3;
+        public const int GRENADER = 4;
+        public const int MP7 = 5;
+        public const int SKORPION = 6;
+        public const int BIZON = 7;
+        public const int FIVESEVEN = 7;
+        public const int SPAS12 = 8;
+        public const int MINIGUN = 10;
+        public const int M4 = 11;
+        public const int AK47 = 12;
+        public const int FNFAL = 13;
+        public const int AWP = 14;
+        public const int BAZOOKA = 15;
+
         /// <summary>
         /// Shared by all guns and loaded once by the first constructor; Unload disposes them and
         /// sets them to null so the next constructor loads them again.

@@ -42,6 +42,7 @@ using Indiefreaks.Xna.Physics.Zengine;
 using Indiefreaks.Xna.RenderingMod.Reflection;
 using Indiefreaks.Xna.GameObjects;
 using Indiefreaks.Xna;
+using Range = ProjectMercury.Range;
 
 
 namespace Menu_Sample_Windows

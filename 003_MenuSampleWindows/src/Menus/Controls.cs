@@ -113,14 +113,14 @@ namespace Menu_Sample_Windows.Menus
 
             // The button starts at the screen centre; LoadContent then shifts it left by half its
             // width.
-            _back = new MyMenuButton("Main Menu")
+            _back = new MyMenuButton("Options")
             {
                 X = (int)(Application.SunBurn.GraphicsDeviceManager.GraphicsDevice.Viewport.Width * 0.5f),
                 Y = MenuYLocation(),
             };
 
             _back.Clicked += OnBackClicked;
-            // The pad B button and clicking Main Menu both raise BackClicked, so whoever shows
+            // The pad B button and clicking Options both raise BackClicked, so whoever shows
             // this screen handles leaving it in one place.
             base.BButtonPressed += OnBackClicked;
 

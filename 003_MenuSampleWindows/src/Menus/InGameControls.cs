@@ -2,7 +2,6 @@ using System;
 using Indiefreaks.Xna.Core;
 using Indiefreaks.Xna.Input;
 using Indiefreaks.Xna.Rendering.Gui;
-using Menu_Sample_Windows.Widgets;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using GuiScreen=Indiefreaks.Xna.Rendering.Gui.Screen;
