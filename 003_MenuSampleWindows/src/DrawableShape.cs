@@ -53,11 +53,8 @@ namespace Menu_Sample_Windows
 
         public void Draw(GraphicsDevice graphicsDevice, BasicEffect effect, Pose pose, Color color)
         {
-            // Sets point-clamp on all 4 vertex samplers and 16 pixel samplers before drawing.
-            for (int i = 0; i < 4; i++)
-            {
-                graphicsDevice.VertexSamplerStates[i] = SamplerState.PointClamp;
-            }
+            // Sets point-clamp on the 16 pixel samplers before drawing (MonoGame's DesktopGL
+            // device has no vertex sampler slots).
             for (int i = 0; i < 16; i++)
             {
                 graphicsDevice.SamplerStates[i] = SamplerState.PointClamp;

@@ -363,14 +363,8 @@ namespace Menu_Sample_Windows
                 meshInstances[0].animationLerpWeights[num] = ZombiePool[index]._animationWeight;
             }
 
-            // Point clamp on the vertex samplers so animation data read from textures is not
-            // filtered between frames.
-            for (int i = 0; i < 4; i++)
-            {
-                Application.Graphics.GraphicsDevice.VertexSamplerStates[i]
-             = SamplerState.PointClamp;
-            }
-
+            // Point clamp on the samplers so animation data read from textures is not filtered
+            // between frames. MonoGame's DesktopGL device has no vertex sampler slots to set.
             for (int i = 0; i < 16; i++)
             {
                 Application.Graphics.GraphicsDevice.SamplerStates[i] =

@@ -1,5 +1,8 @@
 using DigitalRune.Geometry;
 using DigitalRune.Geometry.Collisions;
+using DigitalRune.Geometry.Meshes;
+using DigitalRune.Geometry.Shapes;
+using DigitalRune.Mathematics.Algebra;
 using DigitalRune.Physics;
 using Indiefreaks.Xna.DebugWidgetHUD.Group;
 using Indiefreaks.Xna.InputExtended;
@@ -80,6 +83,71 @@ namespace Menu_Sample_Windows.Layers
 		public override void Initialize()
 		{
 		    base.Initialize();
+		}
+
+		/// <summary>
+		/// Loads the level: its model and collision for the camera ray and bullets (group 19),
+		/// its static body for the zombies (group 1), the bullet-hole decals and the hidden
+		/// muzzle flash.
+		/// </summary>
+		public override void LoadContent(IContentCatalogue catalogue, ContentManager manager)
+		{
+			base.LoadContent(catalogue, manager);
+
+			Model model = manager.Load<Model>("Models/Levels/" + _levelName);
+			_levelModel = new SceneObject(model) { UpdateType = UpdateType.Automatic, Visibility = ObjectVisibility.RenderedAndCastShadows };
+			GameState.SunBurn.ObjectManager.Submit(_levelModel);
+
+			var levelShape = new TriangleMeshShape(CreateTriangleMesh(model));
+			_levelBulletCollisionMesh = new CollisionObject(new GeometricObject(levelShape, Pose.Identity)) { CollisionGroup = 19 };
+			_simulation.CollisionDomain.CollisionObjects.Add(_levelBulletCollisionMesh);
+
+			var levelBody = new RigidBody(levelShape) { MotionType = MotionType.Static };
+			levelBody.CollisionObject.CollisionGroup = 1;
+			_simulation.RigidBodies.Add(levelBody);
+
+			_instanceFacotry = GameState.SunBurn.GetManager<InstancingManager>(true).CreateInstanceFactory(
+				manager.Load<Model>("Models/Quad"), manager.Load<Texture2D>("Textures/bullethole"));
+			_bulletHoles = new InstanceEntity[MAXBULLETDECALS];
+			for (int i = 0; i < MAXBULLETDECALS; i++)
+			{
+				_bulletHoles[i] = _instanceFacotry.CreateInstance();
+			}
+
+			_muzzleFlash = new MuzzleFlash { Show = false };
+			catalogue.Add(_muzzleFlash);
+			GameState.SunBurn.ObjectManager.Submit(_muzzleFlash);
+		}
+
+		/// <summary>
+		/// Builds a triangle mesh from the positions and 16-bit indices of a model's mesh parts,
+		/// in model space.
+		/// </summary>
+		private static TriangleMesh CreateTriangleMesh(Model model)
+		{
+			var mesh = new TriangleMesh();
+			var transforms = new Matrix[model.Bones.Count];
+			model.CopyAbsoluteBoneTransformsTo(transforms);
+			foreach (ModelMesh modelMesh in model.Meshes)
+			{
+				foreach (ModelMeshPart part in modelMesh.MeshParts)
+				{
+					var positions = new Vector3[part.NumVertices];
+					part.VertexBuffer.GetData(part.VertexOffset * part.VertexBuffer.VertexDeclaration.VertexStride, positions, 0, part.NumVertices, part.VertexBuffer.VertexDeclaration.VertexStride);
+					var indices = new short[part.PrimitiveCount * 3];
+					part.IndexBuffer.GetData(part.StartIndex * 2, indices, 0, indices.Length);
+					Matrix world = transforms[modelMesh.ParentBone.Index];
+					for (int i = 0; i < indices.Length; i += 3)
+					{
+						mesh.Add(new Triangle(
+							(Vector3F)Vector3.Transform(positions[indices[i]], world),
+							(Vector3F)Vector3.Transform(positions[indices[i + 1]], world),
+							(Vector3F)Vector3.Transform(positions[indices[i + 2]], world)));
+					}
+				}
+			}
+
+			return mesh;
 		}
 
 		/// <summary>

@@ -12,6 +12,7 @@ namespace Menu_Sample_Windows.Layers
     public class PhysicsLayer : SunBurnLayer
     {
         ZombieSpawnController _z;
+        RigidBodyRenderer _rigidBodyRenderer;
 
         public PhysicsLayer(GameState gameState, ZombieSpawnController z) : base(gameState)
         {
@@ -21,9 +22,11 @@ namespace Menu_Sample_Windows.Layers
         public override void Initialize()
         {
             base.Initialize();
-            // Adds the renderer as an application component, so it draws outside this layer's own
-            // draw calls.
-            GameState.Application.Components.Add(new RigidBodyRenderer(GameState.Application));
+            // The renderer is an application component, so it builds the shapes of the game
+            // state's simulation in its Update; this layer draws them.
+            _rigidBodyRenderer = new RigidBodyRenderer(GameState.Application);
+            _rigidBodyRenderer.Simulations.Add(((GameMainState)GameState).Simulation);
+            GameState.Application.Components.Add(_rigidBodyRenderer);
         }
 
         public override void LoadContent(IContentCatalogue catalogue, ContentManager manager)
@@ -36,6 +39,11 @@ namespace Menu_Sample_Windows.Layers
 
             // Zombies are drawn after the base BeginDraw has set up the frame.
             _z.Draw(gameTime);
+        }
+
+        public override void Draw(GameTime gameTime)
+        {
+            _rigidBodyRenderer.DrawP(gameTime);
         }
     }
 }

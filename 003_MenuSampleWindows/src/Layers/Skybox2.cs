@@ -54,8 +54,6 @@ namespace Menu_Sample_Windows.Layers
                 device.DepthStencilState = DepthStencilState.None;
                 device.RasterizerState = RasterizerState.CullCounterClockwise;
 
-                for (int i = 0; i < 4; i++)
-                    device.VertexSamplerStates[i] = SamplerState.PointClamp;
                 for (int i = 0; i < 16; i++)
                     device.SamplerStates[i] = SamplerState.PointClamp;
 

@@ -58,11 +58,6 @@ namespace Menu_Sample_Windows.Layers
             graphics.DepthStencilState = DepthStencilState.None;
             graphics.RasterizerState = RasterizerState.CullCounterClockwise;
 
-            for (int i = 0; i < 4; i++)
-            {
-                graphics.VertexSamplerStates[i] = SamplerState.PointClamp;
-            }
-
             for (int i = 0; i < 16; i++)
             {
                 graphics.SamplerStates[i] = SamplerState.PointClamp;
