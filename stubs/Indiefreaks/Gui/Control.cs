@@ -16,14 +16,6 @@ namespace Indiefreaks.Xna.Rendering.Gui
         private Vector2 _scale = Vector2.One;
 
         /// <summary>
-        /// Creates a visible control at 0, 0.
-        /// </summary>
-        protected Control()
-        {
-            IsVisible = true;
-        }
-
-        /// <summary>
         /// Raised when the control is clicked (A on the selected button of the focused screen).
         /// </summary>
         public event EventHandler Clicked;
@@ -50,7 +42,7 @@ namespace Indiefreaks.Xna.Rendering.Gui
         /// <summary>
         /// Whether the control is drawn.
         /// </summary>
-        public bool IsVisible { get; set; }
+        public bool IsVisible { get; set; } = true;
 
         /// <summary>
         /// Scale of a text (1 is the font's size); for an <see cref="Image"/>, its size in pixels.
