@@ -107,10 +107,12 @@ namespace Indiefreaks.Xna.Core
 
         /// <summary>
         /// Replaces the current state by <paramref name="gameState"/>; <paramref name="loadingGameState"/>
-        /// is shown while it loads over the next frames. The switch happens at the next Update.
+        /// is shown while it loads over the next frames. The current state is dropped at once; the
+        /// loading starts at the next Update.
         /// </summary>
         public void LoadGameState(GameState gameState, LoadingGameState loadingGameState)
         {
+            currentState = null;
             requestedState = gameState;
             requestedLoadingState = loadingGameState;
             hasRequest = true;
@@ -195,7 +197,6 @@ namespace Indiefreaks.Xna.Core
         private void StartLoading()
         {
             hasRequest = false;
-            currentState = null;
             stateLoading = requestedState;
             loadingState = requestedLoadingState;
             requestedState = null;
