@@ -953,6 +953,8 @@ namespace Menu_Sample_Windows
                 Simulation = null;
                 _zombies.Unload();
                 _zombies.Dispose();
+                // MonoGame's Dispose leaves a component in Components, where XNA removed it.
+                Application.Components.Remove(_zombies);
                 _zombies = null;
                 
                 Weapon.Unload();
@@ -968,6 +970,7 @@ namespace Menu_Sample_Windows
                 
                 _player.Unload();
                 _player.Dispose();
+                Application.Components.Remove(_player);
                 _player = null;
                 SunBurn.ResourceManager.Clear();
                 SunBurn.RenderManager.Clear();

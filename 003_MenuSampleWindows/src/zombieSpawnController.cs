@@ -397,6 +397,8 @@ namespace Menu_Sample_Windows
             for (int index = 0; index < MAXZOMBIES; index++)
             {
                 ZombiePool[index].Dispose();
+                // MonoGame's Dispose leaves a component in Components, where XNA removed it.
+                Game.Components.Remove(ZombiePool[index]);
             }
 
             _skinnedModel.Unload();
