@@ -153,12 +153,6 @@ namespace DigitalRune.Mathematics.Algebra
             return HashCode.Combine(X, Y, Z);
         }
 
-        /// <summary>Returns the components as text.</summary>
-        public override string ToString()
-        {
-            return "(" + X + "; " + Y + "; " + Z + ")";
-        }
-
         internal float LengthSquared
         {
             get { return X * X + Y * Y + Z * Z; }
