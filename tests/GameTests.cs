@@ -167,6 +167,8 @@ namespace Tests
         public void Job07_PlayerMovesLooksJumpsCrouchesAimsFiresReloadsSwapsAndHeals()
         {
             GameMainState level = g.ToLevel();
+            // The lead-in is held, so no zombie hurts the player during this test.
+            level._levelWaitTimer = -60000;
             Player player = level._player;
             Assert.True(g.Shows("Health: ") && g.Shows("Zombies Remaining: ") && g.Shows("Day: "));
             Vector3F start = player.Pose.Position;
@@ -230,10 +232,11 @@ namespace Tests
             wave[1]._zombieRigidBody.Pose = new Pose(new Vector3F(p.X, 0.9f, p.Z + 6f));
             g.Frames(1);
             int kills = MenuSampleApplication._gameData._zombiesKilled;
+            int deadBefore = wave.Count(z => z.DEAD);
             g.Frames(1, Keys.LeftControl);
             int dead = wave.Count(z => z.DEAD);
             Assert.True(wave[1]._health < 100 && wave[1].DEAD);
-            Assert.Equal(kills + dead, MenuSampleApplication._gameData._zombiesKilled);
+            Assert.Equal(kills + dead - deadBefore, MenuSampleApplication._gameData._zombiesKilled);
             Assert.Equal(10 - dead, Zombie.zombiesAlive);
 
             foreach (Zombie zombie in wave.Where(z => !z.DEAD))
