@@ -80,7 +80,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job04_OptionsChangeWithLeftRightAndSaveOnBOutsideTrial()
+        public void Job04_OptionsChangeWithLeftRightAndSaveOnMainMenuOutsideTrial()
         {
             g.ToMainMenu();
             MenuSampleApplication._gameData._musicVolume = 0.5f;
@@ -99,7 +99,7 @@ namespace Tests
             Guide.SimulateTrialMode = false;
             try
             {
-                g.Press(Keys.Back);
+                g.Choose("Main Menu");
             }
             finally
             {
