@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using DigitalRune.Geometry;
+using DigitalRune.Geometry.Collisions;
+using DigitalRune.Geometry.Meshes;
+using DigitalRune.Geometry.Shapes;
 using DigitalRune.Mathematics.Algebra;
 using Indiefreaks.Xna.Core;
 using Menu_Sample_Windows;
@@ -204,8 +207,15 @@ namespace Tests
             g.Press(Keys.R, 0);
             Assert.True(g.Until(() => gun._weaponData._currentClipAmmo == clip, 300));
 
+            // A swap during a reload cancels it, so the reload never ends on the other gun.
+            gun._weaponData._currentClipAmmo = clip - 1;
+            player._seconday._weaponData._currentClipAmmo = 1;
+            g.Frames(1, Keys.R);
             g.Press(Keys.Q, 0);
             Assert.True(g.Until(() => player._currentWeaponObject == player._seconday, 120));
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            g.Until(() => clock.ElapsedMilliseconds > 2600);
+            Assert.Equal(new[] { clip - 1, 1 }, new[] { gun._weaponData._currentClipAmmo, player._seconday._weaponData._currentClipAmmo });
 
             player._health = 40;
             int packs = player._healthPacks;
@@ -224,6 +234,18 @@ namespace Tests
             Assert.True(g.Until(() => g.Texts().Contains("10"), 5));
             var wave = g.Zombies().Where(z => z.ACTIVE).ToList();
             Assert.True(g.Until(() => wave.All(z => !z.INVULNERABLE), 300));
+
+            // A flinch ends with the zombie running at its own speed again, not slower.
+            Assert.True(g.Until(() => wave.All(z => RunSpeed(z) > 0), 30));
+            double[] speeds = wave.Select(RunSpeed).ToArray();
+            foreach (Zombie zombie in wave)
+            {
+                zombie.Damage(1);
+                zombie._zombieRigidBody.LinearVelocity = Vector3F.Zero;
+            }
+
+            Assert.True(g.Until(() => wave.All(z => RunSpeed(z) > 0), 300));
+            Assert.Equal(speeds, wave.Select(RunSpeed).ToArray());
 
             Vector3F p = level._player.Pose.Position;
             wave[0]._zombieRigidBody.Pose = new Pose(new Vector3F(p.X + 6f, 0.9f, p.Z - 2f));
@@ -419,6 +441,21 @@ namespace Tests
             Assert.False(shots.BulletCollisionCheck(0.5f, 30f, 0.1f, 0.2f, 0.5f, 0f, 0f));
             Assert.Equal(34, zombie._health);
 
+            // A wall behind the zombie does not weaken the shot that hits it: each wall counts at
+            // its distance from the gun.
+            CollisionObject levelMesh = level.level._levelBulletCollisionMesh;
+            IGeometricObject levelShape = levelMesh.GeometricObject;
+            var walls = new TriangleMesh();
+            foreach (float z in new[] { 5f, 7f })
+            {
+                walls.Add(new Triangle(new Vector3F(p.X - 9f, -1f, p.Z + z), new Vector3F(p.X + 9f, -1f, p.Z + z), new Vector3F(p.X, 9f, p.Z + z)));
+            }
+
+            levelMesh.GeometricObject = new GeometricObject(new TriangleMeshShape(walls), Pose.Identity);
+            Assert.True(shots.BulletCollisionCheck(100f, 100f, 100f, 200f, 0.5f, 0f, 0f));
+            levelMesh.GeometricObject = levelShape;
+            Assert.Equal(22, zombie._health);
+
             Weapon rifle = level._player._primary;
             int magazine = rifle._weaponData._magazineSize;
             rifle._weaponData._currentClipAmmo = 1;
@@ -448,6 +485,15 @@ namespace Tests
             var clock = System.Diagnostics.Stopwatch.StartNew();
             g.Frames(12, keys);
             return (player.Pose.Position - from).Length / (float)clock.Elapsed.TotalSeconds;
+        }
+
+        /// <summary>
+        /// The zombie's speed along the ground, to two decimals.
+        /// </summary>
+        private static double RunSpeed(Zombie zombie)
+        {
+            Vector3F velocity = zombie._zombieRigidBody.LinearVelocity;
+            return Math.Round(new Vector3F(velocity.X, 0f, velocity.Z).Length, 2);
         }
 
         private static Vector3 LookDirection(GameMainState level)

@@ -1542,6 +1542,7 @@ namespace Menu_Sample_Windows
             if (_playerInput.Buttons.Y.IsPressed && !_swappingWeapons)
             {
                 _swappingWeapons = true;
+                _reloading = false;
                 _swapWeaponTimer = 0;
                 _currentAnimationStateUpperBody = AnimationStateUpperBody.Swapping;
                 _currentWeaponObject.SwapOut();
@@ -2164,7 +2165,7 @@ namespace Menu_Sample_Windows
             GameTime gameTime = new GameTime();
             
             SelectLowerBodyAnimation(ref gameTime);
-            SelectLowerBodyAnimation(ref gameTime);
+            SelectUpperBodyAnimation(ref gameTime);
 
             if ( _swapEvent!=null)
             {

@@ -114,6 +114,7 @@ namespace Menu_Sample_Windows {
 		/// Recursively called by the content catalogue to allow unloading resources
 		/// </summary>
         public void UnloadContent( IContentCatalogue catalogue ) {
+            _shader.Dispose();
 		}
 		#endregion
 	}

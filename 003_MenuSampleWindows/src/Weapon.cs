@@ -108,7 +108,7 @@ namespace Menu_Sample_Windows
             Application.SunBurn.ObjectManager.Submit(_weaponSceneObject);
 
             _hudIcon = game.Content.Load<Texture2D>(directory + "/hud_icon");
-            _weaponHudImage = new Image(directory + "/hud_icom")
+            _weaponHudImage = new Image(directory + "/hud_icon")
             {
                 IsVisible = true,
                 Color = new Color(255, 255, 255, 128),
@@ -244,8 +244,8 @@ namespace Menu_Sample_Windows
             _lastFireTime += deltaMilliseconds;
             _muzzleFlashTimer += deltaMilliseconds;
 
-            // Hides the flash and light after MUZZLEFLASHTIME. The timer is never reset on firing,
-            // so how long the flash stays up depends on where the timer is.
+            // Hides the flash and light after MUZZLEFLASHTIME. Firing resets the timer, so the flash
+            // stays up for that long after each shot.
             if (_gameState.level._muzzleFlash != null && _muzzleFlashTimer > MUZZLEFLASHTIME)
             {
                 _gameState.level._muzzleFlash.Show = false;
@@ -386,6 +386,7 @@ namespace Menu_Sample_Windows
                     // for null first.
                     _gameState.level._muzzleFlash.Show = true;
                     _gameState.gunLight.Enabled = true;
+                    _muzzleFlashTimer = 0;
 
                     _randomMuzzleAngle = MathHelper.ToRadians(_randomGen.Next(-5, 5));
                 }
@@ -436,7 +437,7 @@ namespace Menu_Sample_Windows
         }
 
         /// <summary>
-        /// Clears the shared statics. The reload instance is set to null without being disposed.
+        /// Clears the shared statics, disposing the shared reload instance.
         /// </summary>
         public static void Unload()
         {           
@@ -444,6 +445,7 @@ namespace Menu_Sample_Windows
             _dryFire = null;
             _putAway.Dispose();
             _putAway = null;
+            _reloadSoundInstance.Dispose();
             _reloadSoundInstance = null;
 
             _centeringVelocity = Vector2.Zero;

@@ -43,9 +43,8 @@ namespace Menu_Sample_Windows
         public bool INVULNERABLE = true;
 
         /// <summary>
-        /// These multiply _speed each time the run animation is selected, so values other than 1
-        /// compound after every flinch or attack. For example 0.8 applied three times turns 1.0
-        /// into about 0.51.
+        /// These scale the spawn speed each time the run animation is selected, so a flinch or an
+        /// attack does not slow the zombie down.
         /// </summary>
         private const float RUNSPEED = 0.8f;
         private const float WALKSPEED = 0.8F;
@@ -77,6 +76,7 @@ namespace Menu_Sample_Windows
         /// AnimationSelect.
         /// </summary>
         private float _speed =1f;
+        private float _spawnSpeed = 1f;
 
         public RigidBody _zombieRigidBody;
         public int _zombieIndex;
@@ -626,6 +626,7 @@ namespace Menu_Sample_Windows
             // Given a wave speed of about 1 to 1.5, _speed starts near 2 to 3, and the animation
             // plays at 30% of it.
             this._speed = 2 * speed;
+            this._spawnSpeed = _speed;
             this._animationSpeed = _speed * 0.3f;
 
             this._runType = (RunType)_random.Next(4);
@@ -713,8 +714,8 @@ namespace Menu_Sample_Windows
 
         public void AnimationSelect()
         {
-            // A clip loads only on a state change, so _speed is rescaled once per return to run,
-            // not once per frame.
+            // A clip loads only on a state change, so _speed is set once per return to run, not
+            // once per frame.
             if (_currentAnimationState != _lastAnimationState)
             {
                 _lastAnimationState = this._currentAnimationState;
@@ -725,20 +726,20 @@ namespace Menu_Sample_Windows
                         switch (_runType)
                         {
                             case RunType.walker:
-                                _speed = RUNSPEED * _speed;
+                                _speed = RUNSPEED * _spawnSpeed;
                                 this._currentAnimation = _animationData.Animations["walk"];
                                 break;
                             case RunType.runner:
-                                _speed = WALKSPEED * _speed;
+                                _speed = WALKSPEED * _spawnSpeed;
                                 this._currentAnimation = _animationData.Animations["run"];
 
                                 break;
                             case RunType.fastRunner:
-                                _speed = FASTRUNSPEED * _speed;
+                                _speed = FASTRUNSPEED * _spawnSpeed;
                                 this._currentAnimation = _animationData.Animations["runFast"];
                                 break;
                             case RunType.footDragger:
-                                _speed = FOOTDRAGSPEED * _speed;
+                                _speed = FOOTDRAGSPEED * _spawnSpeed;
                                 this._currentAnimation = _animationData.Animations["lunaticWalk"];
                                 break;
                         }
@@ -777,7 +778,7 @@ namespace Menu_Sample_Windows
                         _repeatAnimation = false;
                         break;
                     default:
-                        _speed = RUNSPEED * _speed;
+                        _speed = RUNSPEED * _spawnSpeed;
                         this._currentAnimation = _animationData.Animations["walk"];
                         _repeatAnimation = true;
                         break;

@@ -482,7 +482,7 @@ namespace Menu_Sample_Windows
                 }
 
                 BulletCollisionData wallData = new BulletCollisionData();
-                wallData.distance = contactSets[0].PenetrationDepth;
+                wallData.distance = (contactSets[0].Position - (Vector3F)_player._currentWeaponObject._weaponSceneObject.World.Translation).Length;
                 wallData.isWall = true;
 
                 bulletCollisions.Add(wallData);

@@ -70,6 +70,8 @@ namespace Menu_Sample_Windows.Layers
         {
             _loadingScreen.Dispose();
             catalogue.Remove(_background);
+            catalogue.Remove(_progressBar);
+            catalogue.Remove(_loadingLabel);
         }
     }
 }

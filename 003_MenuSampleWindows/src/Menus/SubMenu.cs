@@ -96,7 +96,7 @@ namespace Menu_Sample_Windows.Menus
             // instance.
             _menuName.X -= (int)(0.5f * _menuName.Width);
             _easy.X -= (int)(0.5f * _easy.Width);
-            _back.X -= (int)(0.5f * _easy.Width);
+            _back.X -= (int)(0.5f * _back.Width);
         }
 
         public void UnloadContent(IContentCatalogue catalogue)
