@@ -60,7 +60,7 @@ namespace Menu_Sample_Windows
         /// <summary>
         /// A starting yaw of π turns the player around to face the opposite way.
         /// </summary>
-        private float _yaw = 3.1415927f;
+        private float _yaw = MathHelper.Pi;
         public Vector2 _recoilVector = new Vector2(0f, 0f);
         private float _centreSpeed = 1000f;
         private float _recoilResidule = 0.2f;
@@ -149,6 +149,7 @@ namespace Menu_Sample_Windows
             get
             {
                 Vector3F position = CharacterController.Position;
+                // Camera orientation applies yaw then pitch, both including weapon kick.
                 QuaternionF orientation = QuaternionF.CreateRotationY(_totalYaw) * QuaternionF.CreateRotationX(_totalPitch);
                 return new Pose(position, orientation);
             }
@@ -161,6 +162,8 @@ namespace Menu_Sample_Windows
         {
             get
             {
+                // The model origin is 0.85 below the controller centre, and the model
+                // turns by look yaw only, without kick or pitch.
                 Vector3F position = CharacterController.Position - 0.85f * Vector3F.UnitY;
                 QuaternionF orientation = QuaternionF.CreateRotationY(_yaw);
                 return new Pose(position, orientation);
@@ -218,7 +221,7 @@ namespace Menu_Sample_Windows
         public int _playerMoney = 100;
         #endregion
 
-        public float _fov = 1.134464f;
+        public float _fov = FOVZOOMOUT;
 
         public bool _hitmarkerDisplay;
         private int _hitmarkerTimer = 351;
@@ -309,26 +312,26 @@ namespace Menu_Sample_Windows
             hgun._offset = new Vector3(-0.07f, 0.07f, 0.06f);
             hgun._weaponType = WeaponType.Pistol;
             hgun._firingType = WeaponFireType.SemiAuto;
-            hgun._magazineSize = (int) 15;
+            hgun._magazineSize = 15;
             hgun._bulletsPerShot = 1;
             hgun._scansPerBullet = 1;
             hgun._fireRate = 630;
-            hgun._maxDamage = (float) 40;
-            hgun._minDamage = (float) 20;
-            hgun._maxDamageRange = (float) 10;
-            hgun._minDamageRange = (float) 20;
-            hgun._penatrationFactor = (float) .25;
-            hgun._deathForce = (float) 300;
-            hgun._maxHipFireRadius = (float) 67;
-            hgun._minHipFireRadius = (float) 28;
-            hgun._hipFireResetSpeed = (float) 70;
-            hgun._hipFireSpreadPerFiring = (float) 25;
+            hgun._maxDamage = 40;
+            hgun._minDamage = 20;
+            hgun._maxDamageRange = 10;
+            hgun._minDamageRange = 20;
+            hgun._penatrationFactor = 0.25f;
+            hgun._deathForce = 300;
+            hgun._maxHipFireRadius = 67;
+            hgun._minHipFireRadius = 28;
+            hgun._hipFireResetSpeed = 70;
+            hgun._hipFireSpreadPerFiring = 25;
             hgun._xRecoilMin = -25;
             hgun._xRecoilMax = 25;
             hgun._yRecoilMin = 15;
             hgun._yRecoilMax = 35;
-            hgun._kickDecayRate = (float) 350;
-            hgun._centreSpeed = (float) 70;
+            hgun._kickDecayRate = 350;
+            hgun._centreSpeed = 70;
             hgun._zoomMax = MathHelper.ToRadians(55);
             hgun._zoomMin = FOVZOOMOUT;
             hgun._zoomRate = MathHelper.ToRadians(100);
@@ -350,26 +353,26 @@ namespace Menu_Sample_Windows
             hgun._offset = new Vector3(-0.05f, 0.07f, 0.06f);
             hgun._weaponType = WeaponType.Pistol;
             hgun._firingType = WeaponFireType.SemiAuto;
-            hgun._magazineSize = (int) 8;
+            hgun._magazineSize = 8;
             hgun._bulletsPerShot = 1;
             hgun._scansPerBullet = 1;
             hgun._fireRate = 500;
-            hgun._maxDamage = (float) 50;
-            hgun._minDamage = (float) 25;
-            hgun._maxDamageRange = (float) 12;
-            hgun._minDamageRange = (float) 20;
-            hgun._penatrationFactor = (float) 0.35;
-            hgun._deathForce = (float) 600;
-            hgun._maxHipFireRadius = (float) 90;
-            hgun._minHipFireRadius = (float) 28;
-            hgun._hipFireResetSpeed = (float) 40;
-            hgun._hipFireSpreadPerFiring = (float) 20;
+            hgun._maxDamage = 50;
+            hgun._minDamage = 25;
+            hgun._maxDamageRange = 12;
+            hgun._minDamageRange = 20;
+            hgun._penatrationFactor = 0.35f;
+            hgun._deathForce = 600;
+            hgun._maxHipFireRadius = 90;
+            hgun._minHipFireRadius = 28;
+            hgun._hipFireResetSpeed = 40;
+            hgun._hipFireSpreadPerFiring = 20;
             hgun._xRecoilMin = -35;
             hgun._xRecoilMax = 35;
             hgun._yRecoilMin = 35;
             hgun._yRecoilMax = 55;
-            hgun._kickDecayRate = (float) 320;
-            hgun._centreSpeed = (float) 60;
+            hgun._kickDecayRate = 320;
+            hgun._centreSpeed = 60;
             hgun._zoomMax = MathHelper.ToRadians(55);
             hgun._zoomMin = FOVZOOMOUT;
             hgun._zoomRate = MathHelper.ToRadians(100);
@@ -389,26 +392,26 @@ namespace Menu_Sample_Windows
             hgun._offset = new Vector3(-0.07f, 0.04f, 0.08f);
             hgun._weaponType = WeaponType.Pistol;
             hgun._firingType = WeaponFireType.SemiAuto;
-            hgun._magazineSize = (int) 6;
+            hgun._magazineSize = 6;
             hgun._bulletsPerShot = 1;
             hgun._scansPerBullet = 1;
             hgun._fireRate = 400;
-            hgun._maxDamage = (float) 65;
-            hgun._minDamage = (float) 35;
-            hgun._maxDamageRange = (float) 20;
-            hgun._minDamageRange = (float) 25;
-            hgun._penatrationFactor = (float) 0.5;
-            hgun._deathForce = (float) 900;
-            hgun._maxHipFireRadius = (float) 90;
-            hgun._minHipFireRadius = (float) 28;
-            hgun._hipFireResetSpeed = (float) 60;
-            hgun._hipFireSpreadPerFiring = (float) 25;
+            hgun._maxDamage = 65;
+            hgun._minDamage = 35;
+            hgun._maxDamageRange = 20;
+            hgun._minDamageRange = 25;
+            hgun._penatrationFactor = 0.5f;
+            hgun._deathForce = 900;
+            hgun._maxHipFireRadius = 90;
+            hgun._minHipFireRadius = 28;
+            hgun._hipFireResetSpeed = 60;
+            hgun._hipFireSpreadPerFiring = 25;
             hgun._xRecoilMin = -35;
             hgun._xRecoilMax = 35;
             hgun._yRecoilMin = 25;
             hgun._yRecoilMax = 45;
-            hgun._kickDecayRate = (float) 245;
-            hgun._centreSpeed = (float) 50;
+            hgun._kickDecayRate = 245;
+            hgun._centreSpeed = 50;
             hgun._zoomMax = MathHelper.ToRadians(55);
             hgun._zoomMin = FOVZOOMOUT;
             hgun._zoomRate = MathHelper.ToRadians(100);
@@ -427,26 +430,26 @@ namespace Menu_Sample_Windows
             hgun._offset = new Vector3(-0.07f, 0.07f, 0.06f);
             hgun._weaponType = WeaponType.Pistol;
             hgun._firingType = WeaponFireType.SemiAuto;
-            hgun._magazineSize = (int) 21;
+            hgun._magazineSize = 21;
             hgun._bulletsPerShot = 3;
             hgun._scansPerBullet = 1;
             hgun._fireRate = 450;
-            hgun._maxDamage = (float) 40;
-            hgun._minDamage = (float) 30;
-            hgun._maxDamageRange = (float) 12;
-            hgun._minDamageRange = (float) 16;
-            hgun._penatrationFactor = (float) .25;
-            hgun._deathForce = (float) 500;
-            hgun._maxHipFireRadius = (float) 79;
-            hgun._minHipFireRadius = (float) 28;
-            hgun._hipFireResetSpeed = (float) 60;
-            hgun._hipFireSpreadPerFiring = (float) 20;
+            hgun._maxDamage = 40;
+            hgun._minDamage = 30;
+            hgun._maxDamageRange = 12;
+            hgun._minDamageRange = 16;
+            hgun._penatrationFactor = 0.25f;
+            hgun._deathForce = 500;
+            hgun._maxHipFireRadius = 79;
+            hgun._minHipFireRadius = 28;
+            hgun._hipFireResetSpeed = 60;
+            hgun._hipFireSpreadPerFiring = 20;
             hgun._xRecoilMin = -25;
             hgun._xRecoilMax = 25;
             hgun._yRecoilMin = 25;
             hgun._yRecoilMax = 45;
-            hgun._kickDecayRate = (float) 250;
-            hgun._centreSpeed = (float) 50;
+            hgun._kickDecayRate = 250;
+            hgun._centreSpeed = 50;
             hgun._zoomMax = MathHelper.ToRadians(55);
             hgun._zoomMin = FOVZOOMOUT;
             hgun._zoomRate = MathHelper.ToRadians(100);
@@ -465,26 +468,26 @@ namespace Menu_Sample_Windows
             hgun._offset = new Vector3(-0.07f, 0.07f, 0.06f);
             hgun._weaponType = WeaponType.Pistol;
             hgun._firingType = WeaponFireType.SemiAuto;
-            hgun._magazineSize = (int) 7;
+            hgun._magazineSize = 7;
             hgun._bulletsPerShot = 1;
             hgun._scansPerBullet = 1;
             hgun._fireRate = 630;
-            hgun._maxDamage = (float) 90;
-            hgun._minDamage = (float) 35;
-            hgun._maxDamageRange = (float) 15;
-            hgun._minDamageRange = (float) 20;
-            hgun._penatrationFactor = (float) 0.65;
-            hgun._deathForce = (float) 1200;
-            hgun._maxHipFireRadius = (float) 101;
-            hgun._minHipFireRadius = (float) 34;
-            hgun._hipFireResetSpeed = (float) 40;
-            hgun._hipFireSpreadPerFiring = (float) 35;
+            hgun._maxDamage = 90;
+            hgun._minDamage = 35;
+            hgun._maxDamageRange = 15;
+            hgun._minDamageRange = 20;
+            hgun._penatrationFactor = 0.65f;
+            hgun._deathForce = 1200;
+            hgun._maxHipFireRadius = 101;
+            hgun._minHipFireRadius = 34;
+            hgun._hipFireResetSpeed = 40;
+            hgun._hipFireSpreadPerFiring = 35;
             hgun._xRecoilMin = -25;
             hgun._xRecoilMax = 60;
             hgun._yRecoilMin = 45;
             hgun._yRecoilMax = 65;
-            hgun._kickDecayRate = (float) 225;
-            hgun._centreSpeed = (float) 45;
+            hgun._kickDecayRate = 225;
+            hgun._centreSpeed = 45;
             hgun._zoomMax = MathHelper.ToRadians(35);
             hgun._zoomMin = FOVZOOMOUT;
             hgun._zoomRate = MathHelper.ToRadians(200);
@@ -507,26 +510,26 @@ namespace Menu_Sample_Windows
             smg._offset = new Vector3(-0.02f, 0.07f, 0.08f);
             smg._weaponType = WeaponType.Rifle;
             smg._firingType = WeaponFireType.FullAuto;
-            smg._magazineSize = (int) 30;
+            smg._magazineSize = 30;
             smg._bulletsPerShot = 1;
             smg._scansPerBullet = 1;
             smg._fireRate = 800;
-            smg._maxDamage = (float) 45;
-            smg._minDamage = (float) 20;
-            smg._maxDamageRange = (float) 12;
-            smg._minDamageRange = (float) 20;
-            smg._penatrationFactor = (float) 0.35;
-            smg._deathForce = (float) 400;
-            smg._maxHipFireRadius = (float) 79;
-            smg._minHipFireRadius = (float) 34;
-            smg._hipFireResetSpeed = (float) 40;
-            smg._hipFireSpreadPerFiring = (float) 6;
+            smg._maxDamage = 45;
+            smg._minDamage = 20;
+            smg._maxDamageRange = 12;
+            smg._minDamageRange = 20;
+            smg._penatrationFactor = 0.35f;
+            smg._deathForce = 400;
+            smg._maxHipFireRadius = 79;
+            smg._minHipFireRadius = 34;
+            smg._hipFireResetSpeed = 40;
+            smg._hipFireSpreadPerFiring = 6;
             smg._xRecoilMin = -70;
             smg._xRecoilMax = 80;
             smg._yRecoilMin = -30;
             smg._yRecoilMax = 70;
-            smg._kickDecayRate = (float) 1350;
-            smg._centreSpeed = (float) 280;
+            smg._kickDecayRate = 1350;
+            smg._centreSpeed = 280;
             smg._zoomMax = MathHelper.ToRadians(55);
             smg._zoomMin = FOVZOOMOUT;
             smg._zoomRate = MathHelper.ToRadians(100);
@@ -546,26 +549,26 @@ namespace Menu_Sample_Windows
             smg._offset = new Vector3(-0.05f, 0.07f, 0.05f);
             smg._weaponType = WeaponType.Rifle;
             smg._firingType = WeaponFireType.FullAuto;
-            smg._magazineSize = (int) 32;
+            smg._magazineSize = 32;
             smg._bulletsPerShot = 1;
             smg._scansPerBullet = 1;
             smg._fireRate = 950;
-            smg._maxDamage = (float) 35;
-            smg._minDamage = (float) 20;
-            smg._maxDamageRange = (float) 10;
-            smg._minDamageRange = (float) 12;
-            smg._penatrationFactor = (float) 0.2;
-            smg._deathForce = (float) 600;
-            smg._maxHipFireRadius = (float) 56;
-            smg._minHipFireRadius = (float) 22;
-            smg._hipFireResetSpeed = (float) 45;
-            smg._hipFireSpreadPerFiring = (float) 5;
+            smg._maxDamage = 35;
+            smg._minDamage = 20;
+            smg._maxDamageRange = 10;
+            smg._minDamageRange = 12;
+            smg._penatrationFactor = 0.2f;
+            smg._deathForce = 600;
+            smg._maxHipFireRadius = 56;
+            smg._minHipFireRadius = 22;
+            smg._hipFireResetSpeed = 45;
+            smg._hipFireSpreadPerFiring = 5;
             smg._xRecoilMin = -40;
             smg._xRecoilMax = 40;
             smg._yRecoilMin = -40;
             smg._yRecoilMax = 75;
-            smg._kickDecayRate = (float) 1250;
-            smg._centreSpeed = (float) 275;
+            smg._kickDecayRate = 1250;
+            smg._centreSpeed = 275;
             smg._zoomMax = MathHelper.ToRadians(55);
             smg._zoomMin = FOVZOOMOUT;
             smg._zoomRate = MathHelper.ToRadians(100);
@@ -584,26 +587,26 @@ namespace Menu_Sample_Windows
             smg._offset = new Vector3(-0.09f, 0.08f, 0.07f);
             smg._weaponType = WeaponType.Rifle;
             smg._firingType = WeaponFireType.FullAuto;
-            smg._magazineSize = (int) 50;
+            smg._magazineSize = 50;
             smg._bulletsPerShot = 1;
             smg._scansPerBullet = 1;
             smg._fireRate = 925;
-            smg._maxDamage = (float) 50;
-            smg._minDamage = (float) 25;
-            smg._maxDamageRange = (float) 20;
-            smg._minDamageRange = (float) 25;
-            smg._penatrationFactor = (float) 0.35;
-            smg._deathForce = (float) 550;
-            smg._maxHipFireRadius = (float) 67;
-            smg._minHipFireRadius = (float) 22;
-            smg._hipFireResetSpeed = (float) 40;
-            smg._hipFireSpreadPerFiring = (float) 6;
+            smg._maxDamage = 50;
+            smg._minDamage = 25;
+            smg._maxDamageRange = 20;
+            smg._minDamageRange = 25;
+            smg._penatrationFactor = 0.35f;
+            smg._deathForce = 550;
+            smg._maxHipFireRadius = 67;
+            smg._minHipFireRadius = 22;
+            smg._hipFireResetSpeed = 40;
+            smg._hipFireSpreadPerFiring = 6;
             smg._xRecoilMin = -60;
             smg._xRecoilMax = 70;
             smg._yRecoilMin = -30;
             smg._yRecoilMax = 60;
-            smg._kickDecayRate = (float) 1300;
-            smg._centreSpeed = (float) 270;
+            smg._kickDecayRate = 1300;
+            smg._centreSpeed = 270;
             smg._zoomMax = MathHelper.ToRadians(55);
             smg._zoomMin = FOVZOOMOUT;
             smg._zoomRate = MathHelper.ToRadians(100);
@@ -625,27 +628,27 @@ namespace Menu_Sample_Windows
             shotgun._offset = new Vector3(-0.06f, 0.03f, 0.07f);
             shotgun._weaponType = WeaponType.Shotgun;
             shotgun._firingType = WeaponFireType.SemiAuto;
-            shotgun._magazineSize = (int) 4;
+            shotgun._magazineSize = 4;
             shotgun._bulletsPerShot = 1;
             // Shotguns trace 8 scans per shot instead of firing extra bullets.
             shotgun._scansPerBullet = 8;
             shotgun._fireRate = 60;
-            shotgun._maxDamage = (float) 50;
-            shotgun._minDamage = (float) 0;
-            shotgun._maxDamageRange = (float) 10;
-            shotgun._minDamageRange = (float) 20;
-            shotgun._penatrationFactor = (float) 0.5;
-            shotgun._deathForce = (float) 1500;
-            shotgun._maxHipFireRadius = (float) 67;
-            shotgun._minHipFireRadius = (float) 45;
-            shotgun._hipFireResetSpeed = (float) 25;
-            shotgun._hipFireSpreadPerFiring = (float) 20;
+            shotgun._maxDamage = 50;
+            shotgun._minDamage = 0;
+            shotgun._maxDamageRange = 10;
+            shotgun._minDamageRange = 20;
+            shotgun._penatrationFactor = 0.5f;
+            shotgun._deathForce = 1500;
+            shotgun._maxHipFireRadius = 67;
+            shotgun._minHipFireRadius = 45;
+            shotgun._hipFireResetSpeed = 25;
+            shotgun._hipFireSpreadPerFiring = 20;
             shotgun._xRecoilMin = 50;
             shotgun._xRecoilMax = 85;
             shotgun._yRecoilMin = 80;
             shotgun._yRecoilMax = 100;
-            shotgun._kickDecayRate = (float) 400;
-            shotgun._centreSpeed = (float) 40;
+            shotgun._kickDecayRate = 400;
+            shotgun._centreSpeed = 40;
             shotgun._zoomMax = MathHelper.ToRadians(55);
             shotgun._zoomMin = FOVZOOMOUT;
             shotgun._zoomRate = MathHelper.ToRadians(100);
@@ -665,26 +668,26 @@ namespace Menu_Sample_Windows
             shotgun._offset = new Vector3(-0.05f, 0.07f, 0.07f);
             shotgun._weaponType = WeaponType.Shotgun;
             shotgun._firingType = WeaponFireType.FullAuto;
-            shotgun._magazineSize = (int) 16;
+            shotgun._magazineSize = 16;
             shotgun._bulletsPerShot = 1;
             shotgun._scansPerBullet = 8;
             shotgun._fireRate = 450;
-            shotgun._maxDamage = (float) 40;
-            shotgun._minDamage = (float) 0;
-            shotgun._maxDamageRange = (float) 8;
-            shotgun._minDamageRange = (float) 12;
-            shotgun._penatrationFactor = (float) .25;
-            shotgun._deathForce = (float) 1200;
-            shotgun._maxHipFireRadius = (float) 90;
-            shotgun._minHipFireRadius = (float) 56;
-            shotgun._hipFireResetSpeed = (float) 40;
-            shotgun._hipFireSpreadPerFiring = (float) 30;
+            shotgun._maxDamage = 40;
+            shotgun._minDamage = 0;
+            shotgun._maxDamageRange = 8;
+            shotgun._minDamageRange = 12;
+            shotgun._penatrationFactor = 0.25f;
+            shotgun._deathForce = 1200;
+            shotgun._maxHipFireRadius = 90;
+            shotgun._minHipFireRadius = 56;
+            shotgun._hipFireResetSpeed = 40;
+            shotgun._hipFireSpreadPerFiring = 30;
             shotgun._xRecoilMin = -25;
             shotgun._xRecoilMax = 35;
             shotgun._yRecoilMin = 50;
             shotgun._yRecoilMax = 60;
-            shotgun._kickDecayRate = (float) 300;
-            shotgun._centreSpeed = (float) 75;
+            shotgun._kickDecayRate = 300;
+            shotgun._centreSpeed = 75;
             shotgun._zoomMax = MathHelper.ToRadians(55);
             shotgun._zoomMin = FOVZOOMOUT;
             shotgun._zoomRate = MathHelper.ToRadians(100);
@@ -705,26 +708,26 @@ namespace Menu_Sample_Windows
             ar._offset = new Vector3(-0.04f, 0.05f, 0.04f);
             ar._weaponType = WeaponType.Rifle;
             ar._firingType = WeaponFireType.SemiAuto;
-            ar._magazineSize = (int) 30;
+            ar._magazineSize = 30;
             ar._bulletsPerShot = 3;
             ar._scansPerBullet = 1;
             ar._fireRate = 450;
-            ar._maxDamage = (float) 60;
-            ar._minDamage = (float) 30;
-            ar._maxDamageRange = (float) 30;
-            ar._minDamageRange = (float) 35;
-            ar._penatrationFactor = (float) 0.65;
-            ar._deathForce = (float) 700;
-            ar._maxHipFireRadius = (float) 80;
-            ar._minHipFireRadius = (float) 28;
-            ar._hipFireResetSpeed = (float) 22;
-            ar._hipFireSpreadPerFiring = (float) 15;
+            ar._maxDamage = 60;
+            ar._minDamage = 30;
+            ar._maxDamageRange = 30;
+            ar._minDamageRange = 35;
+            ar._penatrationFactor = 0.65f;
+            ar._deathForce = 700;
+            ar._maxHipFireRadius = 80;
+            ar._minHipFireRadius = 28;
+            ar._hipFireResetSpeed = 22;
+            ar._hipFireSpreadPerFiring = 15;
             ar._xRecoilMin = -45;
             ar._xRecoilMax = 45;
             ar._yRecoilMin = -5;
             ar._yRecoilMax = 60;
-            ar._kickDecayRate = (float) 420;
-            ar._centreSpeed = (float) 20;
+            ar._kickDecayRate = 420;
+            ar._centreSpeed = 20;
             ar._zoomMax = MathHelper.ToRadians(50);
             ar._zoomMin = FOVZOOMOUT;
             ar._zoomRate = MathHelper.ToRadians(100);
@@ -743,26 +746,26 @@ namespace Menu_Sample_Windows
             ar._offset = new Vector3(-0.04f, 0.05f, 0.04f);
             ar._weaponType = WeaponType.Rifle;
             ar._firingType = WeaponFireType.FullAuto;
-            ar._magazineSize = (int) 30;
+            ar._magazineSize = 30;
             ar._bulletsPerShot = 1;
             ar._scansPerBullet = 1;
             ar._fireRate = 855;
-            ar._maxDamage = (float) 45;
-            ar._minDamage = (float) 20;
-            ar._maxDamageRange = (float) 25;
-            ar._minDamageRange = (float) 30;
-            ar._penatrationFactor = (float) 0.45;
-            ar._deathForce = (float) 600;
-            ar._maxHipFireRadius = (float) 80;
-            ar._minHipFireRadius = (float) 40;
-            ar._hipFireResetSpeed = (float) 35;
-            ar._hipFireSpreadPerFiring = (float) 10;
+            ar._maxDamage = 45;
+            ar._minDamage = 20;
+            ar._maxDamageRange = 25;
+            ar._minDamageRange = 30;
+            ar._penatrationFactor = 0.45f;
+            ar._deathForce = 600;
+            ar._maxHipFireRadius = 80;
+            ar._minHipFireRadius = 40;
+            ar._hipFireResetSpeed = 35;
+            ar._hipFireSpreadPerFiring = 10;
             ar._xRecoilMin = -40;
             ar._xRecoilMax = 40;
             ar._yRecoilMin = -30;
             ar._yRecoilMax = 50;
-            ar._kickDecayRate = (float) 1500;
-            ar._centreSpeed = (float) 120;
+            ar._kickDecayRate = 1500;
+            ar._centreSpeed = 120;
             ar._zoomMax = MathHelper.ToRadians(50);
             ar._zoomMin = FOVZOOMOUT;
             ar._zoomRate = MathHelper.ToRadians(100);
@@ -781,26 +784,26 @@ namespace Menu_Sample_Windows
             ar._offset = new Vector3(-0.03f, 0.05f, 0.05f);
             ar._weaponType = WeaponType.Rifle;
             ar._firingType = WeaponFireType.FullAuto;
-            ar._magazineSize = (int) 40;
+            ar._magazineSize = 40;
             ar._bulletsPerShot = 1;
             ar._scansPerBullet = 1;
             ar._fireRate = 750;
-            ar._maxDamage = (float) 60;
-            ar._minDamage = (float) 30;
-            ar._maxDamageRange = (float) 30;
-            ar._minDamageRange = (float) 35;
-            ar._penatrationFactor = (float) 0.7;
-            ar._deathForce = (float) 800;
-            ar._maxHipFireRadius = (float) 90;
-            ar._minHipFireRadius = (float) 40;
-            ar._hipFireResetSpeed = (float) 35;
-            ar._hipFireSpreadPerFiring = (float) 10;
+            ar._maxDamage = 60;
+            ar._minDamage = 30;
+            ar._maxDamageRange = 30;
+            ar._minDamageRange = 35;
+            ar._penatrationFactor = 0.7f;
+            ar._deathForce = 800;
+            ar._maxHipFireRadius = 90;
+            ar._minHipFireRadius = 40;
+            ar._hipFireResetSpeed = 35;
+            ar._hipFireSpreadPerFiring = 10;
             ar._xRecoilMin = -45;
             ar._xRecoilMax = 45;
             ar._yRecoilMin = -20;
             ar._yRecoilMax = 65;
-            ar._kickDecayRate = (float) 1500;
-            ar._centreSpeed = (float) 90;
+            ar._kickDecayRate = 1500;
+            ar._centreSpeed = 90;
             ar._zoomMax = MathHelper.ToRadians(50);
             ar._zoomMin = FOVZOOMOUT;
             ar._zoomRate = MathHelper.ToRadians(100);
@@ -819,26 +822,26 @@ namespace Menu_Sample_Windows
             ar._offset = new Vector3(-0.01f, 0.06f, 0.07f);
             ar._weaponType = WeaponType.Rifle;
             ar._firingType = WeaponFireType.FullAuto;
-            ar._magazineSize = (int) 30;
+            ar._magazineSize = 30;
             ar._bulletsPerShot = 1;
             ar._scansPerBullet = 1;
             ar._fireRate = 900;
-            ar._maxDamage = (float) 50;
-            ar._minDamage = (float) 30;
-            ar._maxDamageRange = (float) 30;
-            ar._minDamageRange = (float) 35;
-            ar._penatrationFactor = (float) 0.5;
-            ar._deathForce = (float) 500;
-            ar._maxHipFireRadius = (float) 67;
-            ar._minHipFireRadius = (float) 34;
-            ar._hipFireResetSpeed = (float) 35;
-            ar._hipFireSpreadPerFiring = (float) 10;
+            ar._maxDamage = 50;
+            ar._minDamage = 30;
+            ar._maxDamageRange = 30;
+            ar._minDamageRange = 35;
+            ar._penatrationFactor = 0.5f;
+            ar._deathForce = 500;
+            ar._maxHipFireRadius = 67;
+            ar._minHipFireRadius = 34;
+            ar._hipFireResetSpeed = 35;
+            ar._hipFireSpreadPerFiring = 10;
             ar._xRecoilMin = -30;
             ar._xRecoilMax = 30;
             ar._yRecoilMin = -30;
             ar._yRecoilMax = 50;
-            ar._kickDecayRate = (float) 1500;
-            ar._centreSpeed = (float) 80;
+            ar._kickDecayRate = 1500;
+            ar._centreSpeed = 80;
             ar._zoomMax = MathHelper.ToRadians(35);
             ar._zoomMin = FOVZOOMOUT;
             ar._zoomRate = MathHelper.ToRadians(200);
@@ -859,26 +862,26 @@ namespace Menu_Sample_Windows
             sn._offset = new Vector3(-0.04f, 0.07f, 0.05f);
             sn._weaponType = WeaponType.Rifle;
             sn._firingType = WeaponFireType.SemiAuto;
-            sn._magazineSize = (int) 20;
+            sn._magazineSize = 20;
             sn._bulletsPerShot = 1;
             sn._scansPerBullet = 1;
             sn._fireRate = 500;
-            sn._maxDamage = (float) 120;
-            sn._minDamage = (float) 50;
-            sn._maxDamageRange = (float) 40;
-            sn._minDamageRange = (float) 50;
-            sn._penatrationFactor = (float) .8;
-            sn._deathForce = (float) 1100;
-            sn._maxHipFireRadius = (float) 171;
-            sn._minHipFireRadius = (float) 67;
-            sn._hipFireResetSpeed = (float) 30;
-            sn._hipFireSpreadPerFiring = (float) 50;
+            sn._maxDamage = 120;
+            sn._minDamage = 50;
+            sn._maxDamageRange = 40;
+            sn._minDamageRange = 50;
+            sn._penatrationFactor = 0.8f;
+            sn._deathForce = 1100;
+            sn._maxHipFireRadius = 171;
+            sn._minHipFireRadius = 67;
+            sn._hipFireResetSpeed = 30;
+            sn._hipFireSpreadPerFiring = 50;
             sn._xRecoilMin = -60;
             sn._xRecoilMax = -10;
             sn._yRecoilMin = 30;
             sn._yRecoilMax = 60;
-            sn._kickDecayRate = (float) 450;
-            sn._centreSpeed = (float) 25;
+            sn._kickDecayRate = 450;
+            sn._centreSpeed = 25;
             sn._zoomMax = MathHelper.ToRadians(15);
             sn._zoomMin = FOVZOOMOUT;
             sn._zoomRate = MathHelper.ToRadians(300);
@@ -897,26 +900,26 @@ namespace Menu_Sample_Windows
             sn._offset = new Vector3(-0.02f, 0.02f, 0.1f);
             sn._weaponType = WeaponType.Rifle;
             sn._firingType = WeaponFireType.SemiAuto;
-            sn._magazineSize = (int) 10;
+            sn._magazineSize = 10;
             sn._bulletsPerShot = 1;
             sn._scansPerBullet = 1;
             sn._fireRate = 350;
-            sn._maxDamage = (float) 350;
-            sn._minDamage = (float) 100;
-            sn._maxDamageRange = (float) 50;
-            sn._minDamageRange = (float) 80;
-            sn._penatrationFactor = (float) .9;
-            sn._deathForce = (float) 2200;
-            sn._maxHipFireRadius = (float) 171;
-            sn._minHipFireRadius = (float) 79;
-            sn._hipFireResetSpeed = (float) 25;
-            sn._hipFireSpreadPerFiring = (float) 50;
+            sn._maxDamage = 350;
+            sn._minDamage = 100;
+            sn._maxDamageRange = 50;
+            sn._minDamageRange = 80;
+            sn._penatrationFactor = 0.9f;
+            sn._deathForce = 2200;
+            sn._maxHipFireRadius = 171;
+            sn._minHipFireRadius = 79;
+            sn._hipFireResetSpeed = 25;
+            sn._hipFireSpreadPerFiring = 50;
             sn._xRecoilMin = 45;
             sn._xRecoilMax = 95;
             sn._yRecoilMin = 75;
             sn._yRecoilMax = 110;
-            sn._kickDecayRate = (float) 330;
-            sn._centreSpeed = (float) 17;
+            sn._kickDecayRate = 330;
+            sn._centreSpeed = 17;
             sn._zoomMax = MathHelper.ToRadians(15);
             sn._zoomMin = FOVZOOMOUT;
             sn._zoomRate = MathHelper.ToRadians(300);
@@ -950,7 +953,7 @@ namespace Menu_Sample_Windows
         {
             CharacterController.Position = _startPosition;
             _pitch = 0;
-            _yaw = MathHelper.Pi * 1;
+            _yaw = MathHelper.Pi;
             _health = 100;
         }
 
@@ -958,7 +961,7 @@ namespace Menu_Sample_Windows
         {
             CharacterController.Position = _startPosition;
             _pitch = 0;
-            _yaw = MathHelper.Pi * 1;
+            _yaw = MathHelper.Pi;
         }
         #endregion
 
@@ -1169,7 +1172,6 @@ namespace Menu_Sample_Windows
                             break;
                     }
                     break;
-                // Camera orientation applies yaw then pitch, both including weapon kick.
                 case AnimationStateLowerBody.CrouchRun:
                     switch (_currentPlayerWeaponType)
                     {
@@ -1182,8 +1184,6 @@ namespace Menu_Sample_Windows
                             break;
                         case WeaponType.Rifle:
                             _animationControllerLowerBody.CrossFade( _playerCharacterModel.AnimationClips["CrouchWalkRifle"], _crossFadeTime);
-                            // The model origin is 0.85 below the controller centre, and the model
-                            // turns by look yaw only, without kick or pitch.
                             break;
                         case WeaponType.Shotgun:
                             _animationControllerLowerBody.CrossFade( _playerCharacterModel.AnimationClips["CrouchWalkRifle"], _crossFadeTime);
@@ -1416,7 +1416,7 @@ namespace Menu_Sample_Windows
             }
 
             float deltaTime = (float) gameTime.ElapsedGameTime.TotalSeconds;
-            int miliDeltatime = (int) gameTime.ElapsedGameTime.Milliseconds;
+            int miliDeltatime = gameTime.ElapsedGameTime.Milliseconds;
 
             //Update Particle Effects
 
@@ -1481,7 +1481,7 @@ namespace Menu_Sample_Windows
             // frame sends 0, and the controller carries the jump from there.
             if (_playerInput.Buttons.A.IsPressed && !_jumping)
             {
-                _jumpVelocity = 3;
+                _jumpVelocity = JumpVelocity;
                 _crouched = false;
                 _jumping = true;
 
@@ -1726,7 +1726,7 @@ namespace Menu_Sample_Windows
             #region Update Transforms
             // The model and the targets sit 0.85 below the controller position, matching
             // CharacterPose.
-            Vector3F zombyPosition = CharacterController.Position - 0.85f * Vector3F.UnitY;
+            Vector3F modelPosition = CharacterController.Position - 0.85f * Vector3F.UnitY;
             Matrix targetDirectionRotationMatrix = Matrix.CreateRotationY(MathHelper.PiOver4);
             Vector3 currentTargetDirection = Pose.ToWorldDirection(Vector3F.UnitZ).ToXna();
             // Eight targets sit 14 units from the player's feet at 45° steps around the facing
@@ -1735,9 +1735,9 @@ namespace Menu_Sample_Windows
             for (int i = 0; i < 8; i++)
             {
 
-                _zombieTargets[i].X = zombyPosition.X + 14f*(currentTargetDirection.X);
+                _zombieTargets[i].X = modelPosition.X + 14f*(currentTargetDirection.X);
                 _zombieTargets[i].Y = 0f;
-                _zombieTargets[i].Z = zombyPosition.Z + 14f*(currentTargetDirection.Z);
+                _zombieTargets[i].Z = modelPosition.Z + 14f*(currentTargetDirection.Z);
 
                 if (_zombieTargets[i].X > 46)
                 {
@@ -1761,9 +1761,9 @@ namespace Menu_Sample_Windows
                 currentTargetDirection = Vector3.Transform(currentTargetDirection, targetDirectionRotationMatrix);
             }
 
-            QuaternionF zombieRotation = QuaternionF.CreateRotationY(_yaw);
-            Pose zombiePose = new Pose(zombyPosition, zombieRotation);
-            _playerModel.World = zombiePose.ToXna();
+            QuaternionF modelRotation = QuaternionF.CreateRotationY(_yaw);
+            Pose modelPose = new Pose(modelPosition, modelRotation);
+            _playerModel.World = modelPose.ToXna();
 
 
             if (_currentWeaponObject != null)
@@ -1782,7 +1782,7 @@ namespace Menu_Sample_Windows
             Vector3F cameraDir = Pose.ToWorldDirection(Vector3F.UnitZ) + 0.7f * Pose.ToWorldDirection(Vector3F.UnitX);
             cameraDir.Normalize();
             _cameraRay.Direction = cameraDir;
-            _cameraRay.Length = 1.8450f * 1f;
+            _cameraRay.Length = 1.845f;
             _cameraRayObject.Shape = _cameraRay;
             _cameraCollisionObject.GeometricObject = _cameraRayObject;
             cameraContact = _simulation.CollisionDomain.GetContacts(_cameraCollisionObject, _gameState.level._levelBulletCollisionMesh);
@@ -1791,7 +1791,7 @@ namespace Menu_Sample_Windows
             // When the ray hits level geometry deeper than 0.2, the camera sits 0.2 back from the
             // contact along the ray, so it stays in front of the wall. Otherwise it sits 1.65
             // along the ray.
-            if (cameraContact != null && cameraContact.Count > 0 && cameraContact[0].PenetrationDepth > 2f * 0.1f)
+            if (cameraContact != null && cameraContact.Count > 0 && cameraContact[0].PenetrationDepth > 0.2f)
             {
                 _gameState._playerCamera.Position = (Vector3)cameraContact[0].Position - 0.2f * (Vector3)cameraDir;
             }
@@ -2028,7 +2028,7 @@ namespace Menu_Sample_Windows
             }
             // The tracer emitter is turned by look yaw and by pitch minus 90° to line its axis up
             // with the aim. It is placed at the level's muzzle flash.
-            Quaternion q = Quaternion.CreateFromYawPitchRoll(_yaw, _pitch + (float) -Math.PI/2, 0);
+            Quaternion q = Quaternion.CreateFromYawPitchRoll(_yaw, _pitch - MathHelper.PiOver2, 0);
             Matrix m = Matrix.CreateFromQuaternion(q);
 
             bulletProxy.World = m *
