@@ -17,7 +17,7 @@ namespace Menu_Sample_Windows.Menus
     {
         #region UI Elements
 
-        private Color crosshairColor = new Color(255, 255, 255, 255);
+        private Color crosshairColor = Color.White;
         private Player _player;
 
         int _xCentre;
@@ -30,14 +30,14 @@ namespace Menu_Sample_Windows.Menus
         Label _healthPackAmount;
         Image _healthPackImage;
 
-        Label _levelNumber;
-        Label _levelLabel;
+        Label _healthNumber;
+        Label _healthLabel;
 
         Label _zombiesRemainingLabel;
         Label _zombiesRemainingNumber;
 
-        Label _zombiesKilledLabel;
-        Label _zombiesKilledNumber;
+        Label _dayLabel;
+        Label _dayNumber;
 
         Label _trialBuyOption;
 
@@ -103,11 +103,11 @@ namespace Menu_Sample_Windows.Menus
             // label's width is known.
             _zombiesRemainingNumber = new Label(_hudFont, "0") { X = _zombiesRemainingLabel.X, Y = _zombiesRemainingLabel.Y };
 
-            _zombiesKilledLabel = new Label(_hudFont, "Day: ") { X = (int)(screenWidth * 0.58f), Y = (int)(screenHeight * 0.15f) };
-            _zombiesKilledNumber = new Label(_hudFont, "0") { X = _zombiesKilledLabel.X, Y = _zombiesKilledLabel.Y };
+            _dayLabel = new Label(_hudFont, "Day: ") { X = (int)(screenWidth * 0.58f), Y = (int)(screenHeight * 0.15f) };
+            _dayNumber = new Label(_hudFont, "0") { X = _dayLabel.X, Y = _dayLabel.Y };
 
-            _levelLabel = new Label(_hudFont, "Health: ") { X = (int)(screenWidth * 0.12f), Y = (int)(screenHeight * 0.8f) };
-            _levelNumber = new Label(_hudFont, "100") { X = _levelLabel.X + _spacer, Y = _levelLabel.Y };
+            _healthLabel = new Label(_hudFont, "Health: ") { X = (int)(screenWidth * 0.12f), Y = (int)(screenHeight * 0.8f) };
+            _healthNumber = new Label(_hudFont, "100") { X = _healthLabel.X + _spacer, Y = _healthLabel.Y };
 
             // This button is placed far off screen, so it is never seen even though it is added to
             // the screen.
@@ -191,10 +191,10 @@ namespace Menu_Sample_Windows.Menus
             Add(_trialBuyOption);
             Add(_zombiesRemainingLabel);
             Add(_zombiesRemainingNumber);
-            Add(_zombiesKilledLabel);
-            Add(_zombiesKilledNumber);
-            Add(_levelLabel);
-            Add(_levelNumber);
+            Add(_dayLabel);
+            Add(_dayNumber);
+            Add(_healthLabel);
+            Add(_healthNumber);
             Add(_dummy); 
             Add(_crossHair);
             Add(_circleCrossHairLeft);
@@ -233,7 +233,7 @@ namespace Menu_Sample_Windows.Menus
 
             // Every NUMBERS lookup here takes a value as an index, so health, ammo, medkits,
             // zombie count and day must stay within 0 to 999 or the lookup throws.
-            _levelNumber.Text = MenuSampleApplication.NUMBERS[_player._health];
+            _healthNumber.Text = MenuSampleApplication.NUMBERS[_player._health];
 
             _ammoClipAmmo.Text = MenuSampleApplication.NUMBERS[_player._currentWeaponObject._weaponData._currentClipAmmo];
             _ammoCarryAmmo.Text = MenuSampleApplication.NUMBERS[_player._currentWeaponObject._weaponData._currentCarryAmmo];
@@ -247,7 +247,7 @@ namespace Menu_Sample_Windows.Menus
                _zombiesRemainingNumber.Text = MenuSampleApplication.NUMBERS[Zombie.zombiesAlive];
             }
 
-            _zombiesKilledNumber.Text = MenuSampleApplication.NUMBERS[GameMainState._levelNumber];
+            _dayNumber.Text = MenuSampleApplication.NUMBERS[GameMainState._levelNumber];
 
             // Each crosshair arm sits r pixels out from the screen centre, so larger hip-fire
             // spread pushes the arms apart. Example: with r = 20 on a 1280 wide screen, the right
@@ -347,10 +347,10 @@ namespace Menu_Sample_Windows.Menus
             catalogue.Add(_trialBuyOption);
             catalogue.Add(_zombiesRemainingLabel);
             catalogue.Add(_zombiesRemainingNumber);
-            catalogue.Add(_zombiesKilledLabel);
-            catalogue.Add(_zombiesKilledNumber);
-            catalogue.Add(_levelLabel);
-            catalogue.Add(_levelNumber);
+            catalogue.Add(_dayLabel);
+            catalogue.Add(_dayNumber);
+            catalogue.Add(_healthLabel);
+            catalogue.Add(_healthNumber);
             catalogue.Add(_dummy);
             catalogue.Add(_crossHair);
             catalogue.Add(_circleCrossHairLeft);
@@ -367,9 +367,9 @@ namespace Menu_Sample_Windows.Menus
 
             // Label widths are only valid after the catalogue loads the font, so these offsets
             // must come after the Add calls above.
-            _zombiesKilledNumber.X = _zombiesKilledLabel.X + _zombiesKilledLabel.Width + 1;
+            _dayNumber.X = _dayLabel.X + _dayLabel.Width + 1;
             _zombiesRemainingNumber.X = _zombiesRemainingLabel.X + _zombiesRemainingLabel.Width + 1;
-            _levelNumber.X = _levelLabel.X + _levelLabel.Width + _spacer;
+            _healthNumber.X = _healthLabel.X + _healthLabel.Width + _spacer;
             // These add to the constructor's X instead of replacing it, so running this method
             // twice would shift the ammo labels right again.
             _ammoLabel.X = _ammoLabel.X + _ammoClipAmmo.Width;
