@@ -79,7 +79,7 @@ namespace Menu_Sample_Windows.Menus
 
             _back.Clicked += OnBackClicked;
             _menu1.Clicked += OnMusicClicked;
-            _menu2.Clicked += OnSoundClicked;
+            _menu2.Clicked += OnSensitivityClicked;
             _menu3.Clicked += OnControlsClicked;
             _invertOption.Clicked += OnInvertClicked;
             _restart.Clicked += OnRestart;
@@ -178,7 +178,7 @@ namespace Menu_Sample_Windows.Menus
             _menu1.State = ButtonState.Active;
         }
 
-        void OnSoundClicked(object sender, EventArgs e)
+        void OnSensitivityClicked(object sender, EventArgs e)
         {
             _menu2.State = ButtonState.Active;
         }
@@ -225,7 +225,7 @@ namespace Menu_Sample_Windows.Menus
             MediaPlayer.Volume = level;
         }
 
-        void OnSoundDecrease()
+        void OnSensitivityDecrease()
         {
             // Sensitivity is kept in the integer range 0..10; at a bound the value stays
             // unchanged.
@@ -235,7 +235,7 @@ namespace Menu_Sample_Windows.Menus
                 MenuSampleApplication._gameData._sensitivity--;
         }
 
-        void OnSoundIncrease()
+        void OnSensitivityIncrease()
         {
             if (MenuSampleApplication._gameData._sensitivity == 10)
                 MenuSampleApplication._gameData._sensitivity = 10;
@@ -296,7 +296,7 @@ namespace Menu_Sample_Windows.Menus
                     || input.Buttons.DpadLeft.IsPressed)
                 {
                     _thumbStickRest = false;
-                    OnSoundDecrease();
+                    OnSensitivityDecrease();
                     _menu2.Text = "Aim Sensitivity: " + MenuSampleApplication._gameData._sensitivity;
                 }
             }
@@ -306,7 +306,7 @@ namespace Menu_Sample_Windows.Menus
                     || input.Buttons.DpadRight.IsPressed)
                 {
                     _thumbStickRest = false;
-                    OnSoundIncrease();
+                    OnSensitivityIncrease();
                     _menu2.Text = "Aim Sensitivity: " + MenuSampleApplication._gameData._sensitivity;
                 }
             }

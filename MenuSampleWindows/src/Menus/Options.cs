@@ -72,7 +72,7 @@ namespace Menu_Sample_Windows.Menus {
                 // settings too.
                 BButtonPressed += OnBackClicked;
                 _menu1.Clicked += OnMusicClicked;
-                _menu2.Clicked += OnSoundClicked;
+                _menu2.Clicked += OnSensitivityClicked;
                 _menu3.Clicked += OnControlsClicked;
                 _invertOption.Clicked += OnInvertClicked;
                 
@@ -123,7 +123,7 @@ namespace Menu_Sample_Windows.Menus {
         void OnMusicClicked( object sender, EventArgs e ) {
             _menu1.State = ButtonState.Selected;
         }
-        void OnSoundClicked( object sender, EventArgs e ) {
+        void OnSensitivityClicked( object sender, EventArgs e ) {
             _menu2.State = ButtonState.Selected;
         }
         void OnInvertClicked( object sender, EventArgs e ) {
@@ -158,7 +158,7 @@ namespace Menu_Sample_Windows.Menus {
             float volume = (float)Math.Pow( MenuSampleApplication._gameData._musicVolume, 2 );
             MediaPlayer.Volume = volume;
         }
-        void OnSoundDecrease() {
+        void OnSensitivityDecrease() {
             // Sensitivity stays at 0 or above. It is an exact integer compare, so the value is
             // assumed to already be within 0..10.
             if (MenuSampleApplication._gameData._sensitivity == 0) {
@@ -168,7 +168,7 @@ namespace Menu_Sample_Windows.Menus {
             MenuSampleApplication._gameData._sensitivity -= 1;
         }
 
-        void OnSoundIncrease() {
+        void OnSensitivityIncrease() {
             // Sensitivity is capped at 10.
             if (MenuSampleApplication._gameData._sensitivity == 10) {
                 MenuSampleApplication._gameData._sensitivity = 10;
@@ -208,12 +208,12 @@ namespace Menu_Sample_Windows.Menus {
             }
             if (_menu2.State == ButtonState.Selected && (input.ThumbSticks.LeftStick.X < -.5f && _thumbStickRest || input.Buttons.DpadLeft.IsPressed)) {
                 _thumbStickRest = false;
-                OnSoundDecrease();
+                OnSensitivityDecrease();
                 _menu2.Text = "Aim Sensitivity: " + MenuSampleApplication._gameData._sensitivity;
             }
             if (_menu2.State == ButtonState.Selected && (input.ThumbSticks.LeftStick.X > .5f && _thumbStickRest || input.Buttons.DpadRight.IsPressed)) {
                 _thumbStickRest = false;
-                OnSoundIncrease();
+                OnSensitivityIncrease();
                 _menu2.Text = "Aim Sensitivity: " + MenuSampleApplication._gameData._sensitivity;
             }
             // The A button also toggles invert aim here, in addition to left or right.
