@@ -226,7 +226,7 @@ namespace Menu_Sample_Windows
                 // Physics steps at 30 Hz. With MaxNumberOfSteps at 1, a frame longer than one step
                 // runs a single step and does not catch up, so the simulation slows down instead
                 // of bursting.
-                Simulation.Settings.Timing.FixedTimeStep = 0.033333335f; // 1f / 30
+                Simulation.Settings.Timing.FixedTimeStep = 1f / 30;
                 Simulation.Settings.Timing.MaxNumberOfSteps = 1;
 
                 Simulation.CollisionDomain.CollisionDetection.FullContactSetPerFrame = false;

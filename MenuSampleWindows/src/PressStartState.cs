@@ -172,7 +172,7 @@ namespace Menu_Sample_Windows
             base.Update(gameTime);
             // The flag is set from device callbacks and read here, so the state change always
             // happens in Update.
-            if (_potentialPlayerFound == true)
+            if (_potentialPlayerFound)
             {
                 // Unload
                 SunBurn.LightManager.Unload();

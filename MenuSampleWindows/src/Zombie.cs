@@ -254,12 +254,12 @@ namespace Menu_Sample_Windows
         public override void Update(GameTime gameTime)
         {
             // Paused, still loading or with the Guide open, no animation, AI or bounds check runs.
-            if (_gameState.PAUSED == true || !_gameState.IsLoadingComplete == true || Guide.IsVisible == true)
+            if (_gameState.PAUSED || !_gameState.IsLoadingComplete || Guide.IsVisible)
             {
                 return;
             }
             
-            if (ACTIVE == true)
+            if (ACTIVE)
             {
                 // Counted but not read elsewhere in this class.
                 _lastSoundTime += gameTime.ElapsedGameTime.Milliseconds;
@@ -394,7 +394,7 @@ namespace Menu_Sample_Windows
                     _stuckCheckTimer = 0;
                     Vector3 distancetraveled = _zombieTransformMatrix.Translation - lastPosition;
 
-                    if (distancetraveled.Length() < 2)
+                    if (distancetraveled.Length() < STUCKRADIUS)
                     {
                         _stuck = true;
                         // Next(2) returns only 0 or 1, so case 2 never runs and 0 falls through to
@@ -660,7 +660,7 @@ namespace Menu_Sample_Windows
             {
                 // Playback rate scales with _animationSpeed relative to 0.6; at 0.6 the clip runs
                 // at its authored frame rate.
-                this._animationFrame += (float)(deltaTime * this._currentAnimation.FrameRate) * (_animationSpeed / 0.6f);
+                this._animationFrame += deltaTime * this._currentAnimation.FrameRate * (_animationSpeed / 0.6f);
                 this._animationFrame1 = (int)_animationFrame;
                 this._animationFrame2 = (_animationFrame1 + 1);
                 // The fractional part blends frame1 into frame2. For example frame 12.25 gives

@@ -354,13 +354,13 @@ namespace Menu_Sample_Windows
             // MAXZOMBIES.
             for (int index = 0; index < MAXZOMBIES; index++)
             {
-                int num = meshInstances[0].currentIndex;
+                int slot = meshInstances[0].currentIndex;
                 meshInstances[0].currentIndex++;
 
-                meshInstances[0].transforms[num] = ZombiePool[index]._zombieTransformMatrix;
-                meshInstances[0].animations1[num] = ZombiePool[index]._animationFrame1;
-                meshInstances[0].animations2[num] = ZombiePool[index]._animationFrame2;
-                meshInstances[0].animationLerpWeights[num] = ZombiePool[index]._animationWeight;
+                meshInstances[0].transforms[slot] = ZombiePool[index]._zombieTransformMatrix;
+                meshInstances[0].animations1[slot] = ZombiePool[index]._animationFrame1;
+                meshInstances[0].animations2[slot] = ZombiePool[index]._animationFrame2;
+                meshInstances[0].animationLerpWeights[slot] = ZombiePool[index]._animationWeight;
             }
 
             // Point clamp on the samplers so animation data read from textures is not filtered

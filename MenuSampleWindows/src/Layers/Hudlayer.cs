@@ -232,7 +232,7 @@ namespace Menu_Sample_Windows.Layers
         {
             if (_hideMenuTransitionInterpolator == null && _showMenuTransitionInterpolator == null)
             {
-                _hideMenuTransitionInterpolator = Interpolator.Create(0, MenuHiddenXCoordinate, 0.15f,
+                _hideMenuTransitionInterpolator = Interpolator.Create(MenuShownXCoordinate, MenuHiddenXCoordinate, 0.15f,
                                                                       step =>
                                                                           {
                                                                               hideMenu.X = (int) step.Value;
@@ -247,7 +247,7 @@ namespace Menu_Sample_Windows.Layers
                                                                           });
                 // showMenu must be visible before its slide starts or the steps would not be seen.
                 showMenu.IsVisible = true;
-                _showMenuTransitionInterpolator = Interpolator.Create(MenuHiddenXCoordinate, 0, 0.15f,
+                _showMenuTransitionInterpolator = Interpolator.Create(MenuHiddenXCoordinate, MenuShownXCoordinate, 0.15f,
                                                                       step =>
                                                                           {
                                                                               showMenu.X = (int) step.Value;

@@ -90,7 +90,7 @@ namespace Menu_Sample_Windows.Menus
             _gun2Name.IsVisible = true;
             _levelText.IsVisible = true;
             // Fully opaque overlay with all text shown.
-            _fade.Color.A = (byte)255;
+            _fade.Color.A = 255;
         }
         /// <summary>
         /// Shows only the overlay. 1 gives alpha 255 and 0.5 gives 127. The byte cast does not
