@@ -36,7 +36,6 @@ using DigitalRune.Physics.Constraints;
 using DigitalRune.Physics.Specialized;
 
 using SkinnedModelInstancing;
-using sgMotion;
 using ProjectMercury;
 using EasyStorage;
 using DirectionalLight = SynapseGaming.LightingSystem.Lights.DirectionalLight;

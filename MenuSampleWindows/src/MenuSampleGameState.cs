@@ -5,7 +5,6 @@ using Indiefreaks.Xna.Rendering.Attachment;
 using Indiefreaks.Xna.Rendering.Camera;
 using Indiefreaks.Xna.Rendering;
 using Indiefreaks.Xna.Rendering.Gui;
-using IndieFreaks.Xna.SkinnedModelInstancing;
 using Indiefreaks.Xna.Core;
 using Indiefreaks.Xna.Input;
 using Menu_Sample_Windows.Layers;

@@ -38,8 +38,6 @@ using SynapseGaming.LightingSystem.Core;
 using Indiefreaks.Xna.Rendering.Camera;
 using Indiefreaks.Xna.Rendering.Scene;
 using SynapseGaming.LightingSystem.Rendering;
-using Indiefreaks.Xna.Physics.Zengine;
-using Indiefreaks.Xna.RenderingMod.Reflection;
 using Indiefreaks.Xna.GameObjects;
 using Indiefreaks.Xna;
 using Range = ProjectMercury.Range;

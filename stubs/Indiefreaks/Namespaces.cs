@@ -4,19 +4,11 @@ namespace Indiefreaks.Xna.Components.Scene.Lighting
 {
 }
 
-namespace Indiefreaks.Xna.DebugWidgetHUD.Group
-{
-}
-
 namespace Indiefreaks.Xna.Effects
 {
 }
 
 namespace Indiefreaks.Xna.GameObjects
-{
-}
-
-namespace Indiefreaks.Xna.Physics.Zengine
 {
 }
 
@@ -41,10 +33,6 @@ namespace Indiefreaks.Xna.Rendering.Skybox
 }
 
 namespace Indiefreaks.Xna.Rendering.Sprites
-{
-}
-
-namespace Indiefreaks.Xna.RenderingMod.Reflection
 {
 }
 

@@ -1,15 +1,10 @@
-// Stand-in for the SampleFramework and XnaShaderPlatform sample libraries (not served):
-// MenuSampleGameState and LevelLayer import these namespaces and use nothing from them, so they are
-// declared empty.
+// Stand-in for the SampleFramework sample library (not served): MenuSampleGameState and LevelLayer
+// import these namespaces and use nothing from them, so they are declared empty.
 
 namespace SampleFramework
 {
 }
 
 namespace SampleFramework.Misc
-{
-}
-
-namespace XnaShaderPlatform
 {
 }

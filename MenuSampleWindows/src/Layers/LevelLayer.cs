@@ -4,14 +4,11 @@ using DigitalRune.Geometry.Meshes;
 using DigitalRune.Geometry.Shapes;
 using DigitalRune.Mathematics.Algebra;
 using DigitalRune.Physics;
-using Indiefreaks.Xna.DebugWidgetHUD.Group;
-using Indiefreaks.Xna.InputExtended;
 using Indiefreaks.Xna.Rendering;
 using Indiefreaks.Xna.Rendering.Attachment;
 using Indiefreaks.Xna.Rendering.Gui;
 using Indiefreaks.Xna.Rendering.Instancing;
 using Indiefreaks.Xna.Rendering.Sprites;
-using IndieFreaks.Xna.SkinnedModelInstancing;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
@@ -25,11 +22,8 @@ using SynapseGaming.LightingSystem.Animation;
 using SynapseGaming.LightingSystem.Core;
 using SynapseGaming.LightingSystem.Effects;
 using SynapseGaming.LightingSystem.Rendering;
-using XnaShaderPlatform;
 using Bone=SynapseGaming.LightingSystem.Animation.Bone;
 using Timer=Indiefreaks.Xna.Core.Timer;
-using Keys=Indiefreaks.Xna.InputExtended.Keys;
-using MouseButtons=Indiefreaks.Xna.InputExtended.MouseButtons;
 
 namespace Menu_Sample_Windows.Layers
 {
