@@ -253,14 +253,14 @@ namespace Tests
     }
 
     /// <summary>
-    /// Runs the game tests in the order of their names, so the title is seen before sign-in.
+    /// Runs the game tests in the order they are written, so the title is seen before sign-in.
     /// </summary>
-    public sealed class ByName : ITestCaseOrderer
+    public sealed class InWrittenOrder : ITestCaseOrderer
     {
         public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases)
             where TTestCase : ITestCase
         {
-            return testCases.OrderBy(t => t.TestMethod.Method.Name, StringComparer.Ordinal);
+            return testCases.OrderBy(t => t.TestMethod.Method.ToRuntimeMethod().MetadataToken);
         }
     }
 

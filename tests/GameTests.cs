@@ -17,11 +17,11 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The game's jobs as a player does them, one test a job, then the rules they rest on; all
-    /// on the one running game, in the order of the test names.
+    /// What a player does in the game, then the rules that play rests on; all on the one running
+    /// game, in the order the tests are written.
     /// </summary>
     [Collection("Game")]
-    [TestCaseOrderer("Tests.ByName", "Tests")]
+    [TestCaseOrderer("Tests.InWrittenOrder", "Tests")]
     public class GameTests
     {
         private readonly GameFixture g;
@@ -32,7 +32,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job01_SplashThenTitleWithPressStartAndMusic()
+        public void SplashThenTitleWithPressStartAndMusic()
         {
             Assert.True(g.Until(() => g.State is IntroductionGameState, 60));
             Assert.True(g.Until(() => g.Shows("Press Start"), 900));
@@ -42,7 +42,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job02_StartChoosesTheSaveDeviceLoadsSettingsAndShowsTheMenu()
+        public void StartChoosesTheSaveDeviceLoadsSettingsAndShowsTheMenu()
         {
             Assert.True(g.Until(() => g.Shows("Press Start"), 900));
             GameData saved = MenuSampleApplication._gameData;
@@ -65,7 +65,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job03_PlayGameLeadsToTheLevelAndMainMenuOrBGoBack()
+        public void PlayGameLeadsToTheLevelAndMainMenuOrBGoBack()
         {
             g.ToMainMenu();
             g.Choose("Play Game");
@@ -83,7 +83,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job04_OptionsChangeWithLeftRightAndSaveOnMainMenuOutsideTrial()
+        public void OptionsChangeWithLeftRightAndSaveOnMainMenuOutsideTrial()
         {
             g.ToMainMenu();
             MenuSampleApplication._gameData._musicVolume = 0.5f;
@@ -115,7 +115,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job05_ChallengesCreditsAndControlsShowAndGoBack()
+        public void ChallengesCreditsAndControlsShowAndGoBack()
         {
             g.ToMainMenu();
             g.Choose("Challenges");
@@ -138,7 +138,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job06_TrialBuyHintBackTellYourFriendsAndReturnToDashboard()
+        public void TrialBuyHintBackTellYourFriendsAndReturnToDashboard()
         {
             // A menu frame outside trial mode counts as bought and hides the hint for good, so
             // the hint is looked for on a menu built after a level.
@@ -167,7 +167,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job07_PlayerMovesLooksJumpsCrouchesAimsFiresReloadsSwapsAndHeals()
+        public void PlayerMovesLooksJumpsCrouchesAimsFiresReloadsSwapsAndHeals()
         {
             GameMainState level = g.ToLevel();
             // The lead-in is held, so no zombie hurts the player during this test.
@@ -225,7 +225,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job08_WaveSpawnsChasesHurtsDiesFromShotsAndClearsToTheNextDay()
+        public void WaveSpawnsChasesHurtsDiesFromShotsAndClearsToTheNextDay()
         {
             GameMainState level = g.ToLevel();
             Assert.Equal(0, Zombie.zombiesAlive);
@@ -273,7 +273,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job09_StartPausesWithOptionsControlsRestartQuitAndAPadLossPauses()
+        public void StartPausesWithOptionsControlsRestartQuitAndAPadLossPauses()
         {
             GameMainState level = g.ToLevel();
             g.Press(Keys.Enter);
@@ -305,7 +305,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job10_DeathShowsKillsRestartsAndDay50WinsAndQuitSavesAchievements()
+        public void DeathShowsKillsRestartsAndDay50WinsAndQuitSavesAchievements()
         {
             GameMainState level = g.ToLevel();
             MenuSampleApplication._gameData._zombiesKilled = 3;
@@ -343,7 +343,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Rule1_OptionStepsStayInTheirBoundsAndTrialSavesNothing()
+        public void OptionStepsStayInTheirBoundsAndTrialSavesNothing()
         {
             g.ToMainMenu();
             MenuSampleApplication._gameData._musicVolume = 0.95f;
@@ -382,7 +382,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Rule2_WavesAdvanceOnlyWhenClearedAndFollowTheLevelTable()
+        public void WavesAdvanceOnlyWhenClearedAndFollowTheLevelTable()
         {
             GameMainState level = g.ToLevel();
             g.Frames(10);
@@ -420,7 +420,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Rule3_ShotDamageFallsWithRangeAndReloadRefillsFromTheReserve()
+        public void ShotDamageFallsWithRangeAndReloadRefillsFromTheReserve()
         {
             GameMainState level = g.ToLevel();
             g.SkipLeadIn();
